@@ -6,10 +6,12 @@ public class PlayerScript : MonoBehaviour
     public float BoostAmount = 0;
     public Image BoostBar;
 
+    private ItemManager itemManager;
+
     // Use this for initialization
     void Start()
     {
-
+        itemManager = GameObject.FindGameObjectWithTag("ItemManager").GetComponent<ItemManager>();
     }
 
     // Update is called once per frame
@@ -34,5 +36,20 @@ public class PlayerScript : MonoBehaviour
     public void DecreaseBoostAmount()
     {
         BoostAmount -= Time.deltaTime;
+    }
+
+    // A pickup adds boost and debris slows the fall; either is used up.
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == "Pickup")
+        {
+            IncreaseBoostAmount();
+            itemManager.RemoveItem(other.gameObject);
+        }
+        else if (other.tag == "Debris")
+        {
+            itemManager.DecreaseSpeed();
+            itemManager.RemoveItem(other.gameObject);
+        }
     }
 }
