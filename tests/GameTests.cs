@@ -91,9 +91,10 @@ public class GameTests
         Do("wait 1");
         Assert.True(Items.movementSpeed > Items.minimumMovementSpeed);
         Assert.True(Play.Count("Debris") > 0 && Play.Count("Pickup") > 0);
-        while (!Items.deathCanvas.gameObject.activeSelf)
+        Do("wait 29");
+        for (int frame = 0; frame < 300 && !Items.deathCanvas.gameObject.activeSelf; frame++)
             Play.Run(Play.FrameTime);
-        Assert.True(Items.freeFallTimer >= Items.freeFallTime);
+        Assert.True(Items.deathCanvas.gameObject.activeSelf && Items.freeFallTimer >= Items.freeFallTime);
         Assert.True(Play.Find("City").transform.position.z >= -5);
         Do("wait 2.1");
         Assert.Null(Play.Find("City"));
