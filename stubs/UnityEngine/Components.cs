@@ -1,7 +1,5 @@
 // A plain stand-in for the Unity engine, which cannot run here: the components that the game uses.
 // The frame loop moves the bodies and fires the triggers; nothing is drawn.
-using System;
-
 namespace UnityEngine
 {
     public class Rigidbody : Component
@@ -48,7 +46,7 @@ namespace UnityEngine.UI
         public float fillAmount
         {
             get { return m_FillAmount; }
-            set { m_FillAmount = Math.Clamp(value, 0, 1); }
+            set { m_FillAmount = Mathf.Clamp01(value); }
         }
     }
 }
