@@ -25,8 +25,6 @@ public class EnableCardboard : MonoBehaviour {
 	void Update () {
         if (_isCardboard == true)
         {
-            // The index can overshoot by one frame's step; the else branch pins it to the last
-            // frame, and the int cast truncates, so the array is never indexed past its end.
             if (_spriteIndex < CardboardSprites.Length - 1)
                 _spriteIndex += Time.deltaTime * 15;
             else
@@ -40,6 +38,8 @@ public class EnableCardboard : MonoBehaviour {
                 _spriteIndex = 0;
         }
 
+        // A long frame's step can overshoot either end, so the index is pinned before use.
+        _spriteIndex = Mathf.Clamp(_spriteIndex, 0, CardboardSprites.Length - 1);
         CardboardButtonImage.sprite = CardboardSprites[(int)_spriteIndex];
     }
 

@@ -114,9 +114,9 @@ public class StartPlaneAnimationScript : MonoBehaviour
             gameObject.transform.Translate(temp);
         }
 
-        if(timeElapsed > 30f)
+        if(timeElapsed > 30f && startGame == true)
         {
-            // The plane is destroyed at 30 s whether or not the player has jumped.
+            // The plane is destroyed at 30 s, or at the jump if that comes later.
             Destroy(gameObject);
         }
     }

@@ -81,6 +81,13 @@ public class GameTests
         Assert.True(Items.enabled && Player.GetComponent<MovementBehaviour>().enabled);
         Do("wait 16");
         Assert.Null(Play.Find("Plane"));
+        // A jump after 30 s still starts the fall, and the plane goes then.
+        Play.Start(false);
+        Do("touch 0.1", "wait 31");
+        Assert.NotNull(Play.Find("Plane"));
+        Do("touch 0.1");
+        Assert.True(Items.enabled && Player.GetComponent<MovementBehaviour>().enabled);
+        Assert.Null(Play.Find("Plane"));
     }
 
     [Fact]
